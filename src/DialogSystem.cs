@@ -200,6 +200,9 @@ public class DialogSystem : MonoBehaviour
 
 	public void SetPaused(bool paused) {
 		if (paused) {
+			Time.timeScale = 0;
+		} else {
+			Time.timeScale = 1;
 		}
 	}
 

@@ -85,6 +85,11 @@ namespace UnityEngine
 		}
 	}
 
+	public static class Time
+	{
+		public static float timeScale = 1;
+	}
+
 	public static class GUI
 	{
 		public static GUISkin skin;

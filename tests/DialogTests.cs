@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Boo.Lang;
+using UnityEngine;
 using Xunit;
 
 public class DialogTests
@@ -76,6 +77,14 @@ public class DialogTests
 	public void LineWithEndClosesTheBoxOnTheNextPress() {
 		string[] screens = Play(scene, "3", "click 20 310", "space");
 		Assert.Equal("Uranium Pieces: 100", screens[2]);
+	}
+
+	[Fact]
+	public void ConversationPausesTheGameUntilItEnds() {
+		scene.Command("3");
+		Assert.Equal(0, Time.timeScale);
+		Play(scene, "click 20 310", "space");
+		Assert.Equal(1, Time.timeScale);
 	}
 
 	[Fact]
