@@ -112,7 +112,7 @@ public class DialogSystem : MonoBehaviour
 					// A "portrait" value overrides the speaker name for the lookup. For example,
 					// speaker "Harek" with portrait "Harek_Cowering" shows that portrait under
 					// that name.
-					portrait_to_display = GetPortrait( !string.IsNullOrEmpty(portrait_name) ? portrait_name : speaker_name ) as Texture;
+					portrait_to_display = GetPortrait( !string.IsNullOrEmpty(portrait_name) ? portrait_name : speaker_name );
 				}
 				//see whether this line has choices
 				if (line.ContainsKey("choices")) {
@@ -167,8 +167,7 @@ public class DialogSystem : MonoBehaviour
 						// the box hidden.
 						if ( ( (Hash)o )["jump"] != null) {
 							//Skip to the given label.
-							int line_index = FindLineWithLabel (( (Hash)o )["jump"] as string);
-							current_line = line_index;
+							current_line = FindLineWithLabel (( (Hash)o )["jump"] as string);
 
 							//'page' transition
 							turned_page_last_frame = true;
@@ -190,7 +189,7 @@ public class DialogSystem : MonoBehaviour
 	public Texture GetPortrait(object name) {
 		for (int i=0; i<portraits.Length; ++i) {
 			// The match is exact and case-sensitive against the texture's asset name.
-			if (RuntimeServices.EqualityOperator(((Texture)portraits[i]).name, name)) {
+			if (RuntimeServices.EqualityOperator(portraits[i].name, name)) {
 				return portraits[i];
 			}
 		}
