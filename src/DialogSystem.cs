@@ -150,12 +150,12 @@ public class DialogSystem : MonoBehaviour
 			if (choices_to_display != null) {
 				Rect location = FIRST_BUTTON_LOCATION;
 
-				foreach (object o in choices_to_display) {
+				foreach (object choice in choices_to_display) {
 					// Each button moves by BUTTON_OFFSET. With the first at (10,300) and an offset
 					// of (0,40), the second lands at (10,340).
-					if (GUI.Button(location, (o as Hash)["text"] as string)) {
+					if (GUI.Button(location, (choice as Hash)["text"] as string)) {
 
-						if ( RuntimeServices.ToBool( ( (Hash)o )["end"] ) ) {
+						if ( RuntimeServices.ToBool( ( (Hash)choice )["end"] ) ) {
 
 							//End the conversation.
 							SetPaused(false);
@@ -165,9 +165,9 @@ public class DialogSystem : MonoBehaviour
 
 						// A choice with "end" but no "jump" leaves current_line at end_line with
 						// the box hidden.
-						if ( ( (Hash)o )["jump"] != null) {
+						if ( ( (Hash)choice )["jump"] != null) {
 							//Skip to the given label.
-							current_line = FindLineWithLabel (( (Hash)o )["jump"] as string);
+							current_line = FindLineWithLabel (( (Hash)choice )["jump"] as string);
 
 							//'page' transition
 							turned_page_last_frame = true;
