@@ -8,7 +8,7 @@ public class DialogTests
 {
 	readonly Scene scene = new Scene();
 
-	static string[] Play(Scene scene, params string[] commands) {
+	string[] Play(params string[] commands) {
 		return Array.ConvertAll(commands, scene.Command);
 	}
 
@@ -17,14 +17,14 @@ public class DialogTests
 	[InlineData("2", "Harek's just showing off")]
 	[InlineData("3", "Wilt thou slay the dragon?")]
 	public void NumberKeyStartsItsConversationAndIsIgnoredWhileOneShows(string key, string first_text) {
-		string[] screens = Play(scene, key, key == "1" ? "2" : "1");
+		string[] screens = Play(key, key == "1" ? "2" : "1");
 		Assert.Contains(first_text, screens[0]);
 		Assert.Equal(screens[0], screens[1]);
 	}
 
 	[Fact]
 	public void SpaceOrClickTurnsThePageAndTheBoxClosesAfterTheLastLine() {
-		string[] screens = Play(scene, "2", "space", "click 300 100", "space", "space", "space", "space", "space");
+		string[] screens = Play("2", "space", "click 300 100", "space", "space", "space", "space", "space");
 		Assert.Contains("[box 150,0,450,225] You have entered the Dungeon of the Mists", screens[1]);
 		Assert.Contains("[box 0,0,150,75] Harek", screens[1]);
 		Assert.Contains("[box 0,75,150,150] portrait Harek", screens[1]);
@@ -52,7 +52,7 @@ public class DialogTests
 
 	[Fact]
 	public void ChoicesAreSteppedButtonsThatOnlyAClickOnOneAnswers() {
-		string[] screens = Play(scene, "3", "space", "click 300 100", "click 20 350", "space", "click 20 310");
+		string[] screens = Play("3", "space", "click 300 100", "click 20 350", "space", "click 20 310");
 		Assert.Contains("[button 10,300,200,30] Yea, verily!", screens[0]);
 		Assert.Contains("[button 10,340,200,30] Nay, prithee!", screens[0]);
 		Assert.Equal(screens[0], screens[1]);
@@ -75,7 +75,7 @@ public class DialogTests
 
 	[Fact]
 	public void LineWithEndClosesTheBoxOnTheNextPress() {
-		string[] screens = Play(scene, "3", "click 20 310", "space");
+		string[] screens = Play("3", "click 20 310", "space");
 		Assert.Equal("Uranium Pieces: 100", screens[2]);
 	}
 
@@ -83,16 +83,16 @@ public class DialogTests
 	public void ConversationPausesTheGameUntilItEnds() {
 		scene.Command("3");
 		Assert.Equal(0, Time.timeScale);
-		Play(scene, "click 20 310", "space");
+		Play("click 20 310", "space");
 		Assert.Equal(1, Time.timeScale);
 	}
 
 	[Fact]
 	public void FunctionLineGivesItsItemOnceWhenShown() {
-		string[] screens = Play(scene, "3", "click 20 310");
+		string[] screens = Play("3", "click 20 310");
 		Assert.EndsWith("\nUranium Pieces: 100", screens[1]);
 		Assert.Equal(100, scene.ds.inventory["money"]);
-		screens = Play(scene, "space", "3", "click 20 310");
+		screens = Play("space", "3", "click 20 310");
 		Assert.EndsWith("\nUranium Pieces: 200", screens[2]);
 	}
 
